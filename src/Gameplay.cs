@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.IO;
-using UnityEngine.SceneManagement;
 
 public class Gameplay : MonoBehaviour
 {
@@ -83,14 +82,14 @@ public class Gameplay : MonoBehaviour
 
 					print (Levelinfo.LevlInfoScrpt.AnswerObject [ "" + levelSelected + "" ] [0][PlayerPrefs.GetInt ("qstnslctd")].Value);
 
-					// Player input loses hyphens, commas, semicolons, periods, underscores,
-					// colons, apostrophes and all whitespace, but the stored answer below loses
-					// only spaces. The comparison then ignores case, so "coca-cola" and "Coca
-					// Cola" both become "cocacola".
+					// Player input and the stored answer below both lose hyphens, commas,
+					// semicolons, periods, underscores, colons, apostrophes and all whitespace.
+					// The comparison then ignores case, so "coca-cola" and "Coca Cola" both
+					// become "cocacola".
 					AnswerField.text = Regex.Replace(AnswerField.text, @"[-,;._:'\s]", "");
 
 					string answerString = Levelinfo.LevlInfoScrpt.AnswerObject [ "" + levelSelected + "" ] [0][PlayerPrefs.GetInt ("qstnslctd")].Value;
-					answerString = Regex.Replace(answerString, "( )+", "");
+					answerString = Regex.Replace(answerString, @"[-,;._:'\s]", "");
 					print (AnswerField.text);
 					print (answerString);
 					if (AnswerField.text.ToLower () == answerString.ToLower ()) {
@@ -353,25 +352,23 @@ public class Gameplay : MonoBehaviour
 		AnswerField.text = string.Empty;
 		Answer_wnpnl.text = Levelinfo.LevlInfoScrpt.AnswerObject [ "" + levelSelected + "" ] [0][PlayerPrefs.GetInt ("qstnslctd")].Value;
 		Points_wnpnl.text = "Points  +" + Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].Value;
-		// Points are added and saved on every call, before and apart from the solved-flag check
-		// that guards the count and unlock.
-		total_points = ((total_points) + (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].AsInt));
-		PlayerPrefs.SetInt ("totalpts", total_points);
-		facebookManager.Instance.SetScore ();
-		PlayerPrefs.Save ();
-		gPlayServicesScrpt.GplayScrpt.callForScrUpdtn (total_points);
-		TotlPnt_text.text = total_points.ToString ();
 		ButtonClickActions.ButnClckActnScrpt.WinPanel.SetActive (true);
 		AudioController.audioScrpt.audioFn (1);
+		// As on the answer path, points are only added the first time a logo is solved.
 		if (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [PlayerPrefs.GetInt ("qstnslctd") + 1].Value == "0") {
+			total_points = ((total_points) + (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].AsInt));
+			PlayerPrefs.SetInt ("totalpts", total_points);
+			facebookManager.Instance.SetScore ();
+			PlayerPrefs.Save ();
+			gPlayServicesScrpt.GplayScrpt.callForScrUpdtn (total_points);
+			TotlPnt_text.text = total_points.ToString ();
 			Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [PlayerPrefs.GetInt ("qstnslctd") + 1] = "1";
 
 			Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [11] =  (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [11].AsInt + 1).ToString ();
 
 			if (Levelinfo.LevlInfoScrpt.LvlInfoObject ["" + (levelSelected + 1) + ""] [0].AsInt == 0) {
-				// Here the threshold is read from the next level's [13], not from the current
-				// level's.
-				if (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [11].AsInt >= Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + (levelSelected + 1) + "" ] [13].AsInt) {
+				// The threshold is the level's own [13], as on the answer path.
+				if (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [11].AsInt >= Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [13].AsInt) {
 					Levelinfo.LevlInfoScrpt.LvlInfoObject ["" + (levelSelected + 1) + ""] [0] = "1";
 					
 					StartCoroutine ("levelUP_wait",levelSelected);

@@ -2,7 +2,6 @@ using UnityEngine;
 using SimpleJSON;
 using UnityEngine.UI;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms;
 
 
