@@ -22,14 +22,11 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		public bool activeSelf = true;
-
 		public GameObject (string name) {
 			this.name = name;
 		}
 
 		public void SetActive (bool value) {
-			activeSelf = value;
 			Console.WriteLine (name + (value ? " shown" : " hidden"));
 		}
 
