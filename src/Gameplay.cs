@@ -352,9 +352,10 @@ public class Gameplay : MonoBehaviour
 		AnswerField.text = string.Empty;
 		Answer_wnpnl.text = Levelinfo.LevlInfoScrpt.AnswerObject [ "" + levelSelected + "" ] [0][PlayerPrefs.GetInt ("qstnslctd")].Value;
 		Points_wnpnl.text = "Points  +" + Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].Value;
+		Points_wnpnl.gameObject.SetActive (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [PlayerPrefs.GetInt ("qstnslctd") + 1].Value == "0");
 		ButtonClickActions.ButnClckActnScrpt.WinPanel.SetActive (true);
 		AudioController.audioScrpt.audioFn (1);
-		// As on the answer path, points are only added the first time a logo is solved.
+		// As on the answer path, points are only added, and shown, the first time a logo is solved.
 		if (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [PlayerPrefs.GetInt ("qstnslctd") + 1].Value == "0") {
 			total_points = ((total_points) + (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].AsInt));
 			PlayerPrefs.SetInt ("totalpts", total_points);

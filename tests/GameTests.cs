@@ -121,7 +121,9 @@ public class GameTests
 		Play ("Gameplay.gameplaystart 1");
 		Answer (0, "Coca-Cola");
 		Assert.Contains ("Points_wnpnl hidden", Answer (0, "Coca-Cola"));
-		Assert.DoesNotContain ("score", Solve (0));
+		string shown = Solve (0);
+		Assert.DoesNotContain ("score", shown);
+		Assert.Contains ("Points_wnpnl hidden", shown);
 		Solve (1);
 		Assert.DoesNotContain ("score", Solve (1));
 		Assert.Equal (20, PlayerPrefs.GetInt ("totalpts"));
@@ -164,6 +166,7 @@ public class GameTests
 		Play ("Gameplay.gameplaystart 1");
 		string shown = Solve (9);
 		Assert.Contains ("Answer_wnpnl: Shell", shown);
+		Assert.Contains ("Points_wnpnl: Points  +10\nPoints_wnpnl shown", shown);
 		Assert.Contains ("prevlogo_wnpnl: Logos/1/8.png 64x64", shown);
 		Assert.Contains ("next_wnpnl hidden", shown);
 		Assert.Contains ("WinPanel shown\nsound sounds[1]", shown);
