@@ -40,7 +40,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job1_StartShowsStoredPointsAndHintsAndSignsIn () {
+	public void StartShowsStoredPointsAndHintsAndSignsIn () {
 		PlayerPrefs.SetInt ("totalpts", 40);
 		PlayerPrefs.SetInt ("totalhints", 3);
 		TouchScreenKeyboard.hideInput = false;
@@ -53,7 +53,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job2_OpeningALevelLoadsItsTenLogosBehindTheLoadingImage () {
+	public void OpeningALevelLoadsItsTenLogosBehindTheLoadingImage () {
 		Start ();
 		Levelinfo.LevlInfoScrpt.LvlInfoObject ["2"] [3] = "1";
 		string shown = Play ("Gameplay.gameplaystart 2");
@@ -65,7 +65,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job3_OpeningALogoShowsItWithItsSolvedTag () {
+	public void OpeningALogoShowsItWithItsSolvedTag () {
 		Start ();
 		Play ("Gameplay.gameplaystart 1");
 		Solve (2);
@@ -76,7 +76,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job4_ARightAnswerOpensTheWinPanelAndScores () {
+	public void ARightAnswerOpensTheWinPanelAndScores () {
 		Start ();
 		Play ("Gameplay.gameplaystart 1");
 		string shown = Answer (0, "coca cola");
@@ -131,7 +131,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job5_ReachingTheThresholdUnlocksTheNextLevelAndOpensTheLevelUpPanel () {
+	public void ReachingTheThresholdUnlocksTheNextLevelAndOpensTheLevelUpPanel () {
 		Start ();
 		Play ("Gameplay.gameplaystart 1");
 		Levelinfo.LevlInfoScrpt.LvlInfoObject ["1"] [11] = "5";
@@ -161,7 +161,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job6_SolveItRevealsTheAnswerAndScores () {
+	public void SolveItRevealsTheAnswerAndScores () {
 		Start ();
 		Play ("Gameplay.gameplaystart 1");
 		string shown = Solve (9);
@@ -176,7 +176,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job7_EveryFifteenthWinAsksForARatingUntilRated () {
+	public void EveryFifteenthWinAsksForARatingUntilRated () {
 		PlayerPrefs.SetInt ("rateuscount", 13);
 		Start ();
 		Play ("Gameplay.gameplaystart 1");
@@ -190,7 +190,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job8_LeavingSchedulesTheFreeHintNotificationAndComingBackCancelsIt () {
+	public void LeavingSchedulesTheFreeHintNotificationAndComingBackCancelsIt () {
 		Start ();
 		Assert.Contains ("notification 1 in 43200 s: Free Hint For You", Play ("Gameplay.OnApplicationFocus false"));
 		string shown = Play ("Gameplay.OnApplicationFocus true");
@@ -210,7 +210,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job9_TheLeaderboardShowsWhenSignedInElseSignsIn () {
+	public void TheLeaderboardShowsWhenSignedInElseSignsIn () {
 		Start ();
 		Assert.Equal ("Play Games: leaderboard shown\n", Play ("gPlayServicesScrpt.showLeadrBrd"));
 		Social.localUser.authenticated = false;
@@ -218,7 +218,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job10_TheLevelPageTagsFollowTheSavedFlags () {
+	public void TheLevelPageTagsFollowTheSavedFlags () {
 		Start ();
 		Play ("Gameplay.gameplaystart 1");
 		Answer (4, "google");
