@@ -107,12 +107,12 @@ public class Gameplay : MonoBehaviour
 						if (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [PlayerPrefs.GetInt ("qstnslctd") + 1].Value == "0") {
 							Points_wnpnl.gameObject.SetActive (true);
 							Points_wnpnl.text = "Points  +" + Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].Value;
-							total_points = ((total_points) + (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].AsInt));
+							total_points = total_points + Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].AsInt;
 							gPlayServicesScrpt.GplayScrpt.callForScrUpdtn (total_points);
 
 							Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [PlayerPrefs.GetInt ("qstnslctd") + 1] = "1";
 
-							Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [11] = ((Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [11].AsInt) + 1).ToString ();
+							Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [11] = (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [11].AsInt + 1).ToString ();
 							if (Levelinfo.LevlInfoScrpt.LvlInfoObject ["" + (levelSelected + 1) + ""] [0].AsInt == 0) {
 								// The next level unlocks once this level's solved count reaches
 								// this level's own [13] value. The level-up panel replaces the ad.
@@ -357,7 +357,7 @@ public class Gameplay : MonoBehaviour
 		AudioController.audioScrpt.audioFn (1);
 		// As on the answer path, points are only added, and shown, the first time a logo is solved.
 		if (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [PlayerPrefs.GetInt ("qstnslctd") + 1].Value == "0") {
-			total_points = ((total_points) + (Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].AsInt));
+			total_points = total_points + Levelinfo.LevlInfoScrpt.LvlInfoObject [ "" + levelSelected + "" ] [12].AsInt;
 			PlayerPrefs.SetInt ("totalpts", total_points);
 			facebookManager.Instance.SetScore ();
 			PlayerPrefs.Save ();
